@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class OnLowQuality : MonoBehaviour
+{
+    void Start(){
+        if(NewGameButtons.LowQuality == true){
+            gameObject.SetActive(false);
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using UnityEngine;
+
+public class LavaRainAttackAI : MonoBehaviour
+{
+    void OnTriggerEnter2D(Collider2D collision)
+    {
+        if (collision.CompareTag("LootBox"))
+        {
+            collision.gameObject.GetComponent<BarrelAI>().health -= AttackController.RainDamage;
+            StartCoroutine(Movement.DamageTaken(collision.gameObject));
+        }
+        else if (collision.CompareTag("BigLootBox"))
+        {
+            collision.gameObject.GetComponent<RareBarrelAI>().health -= AttackController.RainDamage;
+            StartCoroutine(Movement.DamageTaken(collision.gameObject));
+        }
+        else if (collision.CompareTag("Enemy"))
+        {
+            collision.gameObject.GetComponent<BroccoliAI>().health -= AttackController.RainDamage;
+            StartCoroutine(Movement.DamageTaken(collision.gameObject));
+        }
+        else if (collision.CompareTag("SmallEnemy"))
+        {
+            collision.gameObject.GetComponent<TofuAI>().health -= AttackController.RainDamage;
+            StartCoroutine(Movement.DamageTaken(collision.gameObject));
+        }
+        else if (collision.CompareTag("BigEnemy"))
+        {
+            collision.gameObject.GetComponent<CarrotAI>().health -= AttackController.RainDamage;
+            StartCoroutine(Movement.DamageTaken(collision.gameObject));
+        }
+        else if (collision.gameObject.name == "rice(Clone)")
+        {
+            collision.gameObject.GetComponent<RiceAI>().health -= AttackController.RainDamage;
+            StartCoroutine(Movement.DamageTaken(collision.gameObject));
+        }
+        else if (collision.gameObject.name == "Ricky(Clone)")
+        {
+            collision.gameObject.GetComponent<RickyAI>().health -= AttackController.RainDamage;
+            StartCoroutine(Movement.DamageTaken(collision.gameObject));
+        }
+        else if (collision.gameObject.name == "aloe(Clone)" || collision.gameObject.name == "aloe(Clone)(Clone)" || collision.gameObject.name == "aloe(Clone)(Clone)(Clone)")
+        {
+            collision.gameObject.GetComponent<AloeAI>().health -= AttackController.RainDamage;
+            StartCoroutine(Movement.DamageTaken(collision.gameObject));
+        }
+    }
+}
