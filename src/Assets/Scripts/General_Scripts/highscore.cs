@@ -17,7 +17,7 @@ public class highscore : MonoBehaviour
         int Time  = PlayerPrefs.GetInt("hightime");
         if(PlayerPrefs.GetInt("plays",0) > 0){
             string mtype = string.Empty, stype = string.Empty;
-            if(Score != 2){
+            if(Score != 1){
                 stype = "waves";
             }
             else{
