@@ -10,6 +10,8 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
+// MALLOW_SEED makes a session repeatable.
+if (int.TryParse(Environment.GetEnvironmentVariable("MALLOW_SEED"), out int seed)) UnityEngine.Random.InitState(seed);
 Scenes.Register();
 Host.Load("Main Screen");
 Host.Frame();

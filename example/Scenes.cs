@@ -43,7 +43,7 @@ public static class Scenes
         MenuButton("Itch", menu.OpenItch);
         MenuButton("GitHub", menu.OpenGitHubProject);
         MenuButton("Profile", menu.OpenGitHubProfile);
-        var score = Text("High Score");
+        var score = Text("Best");
         score.gameObject.AddComponent<highscore>().hiscore = score;
         var version = Text("Version");
         version.gameObject.AddComponent<VersionInfo>().Version = version;
@@ -177,7 +177,7 @@ public static class Scenes
         Button("Info", buttons.ToggleInfo, hud.transform);
         buttons.FullStats = Obj("FullStats", hud.transform, false);
         buttons.PauseAura = Obj("PauseAura", hud.transform, false);
-        buttons.survived = Text("Current score", buttons.PauseAura.transform);
+        buttons.survived = Text("Score", buttons.PauseAura.transform);
         Button("Quit", buttons.CloseGame, buttons.PauseAura.transform);
         buttons.BackroundBlack = black;
         buttons.chat_manager = chat;

@@ -44,15 +44,18 @@ public class EnemyManager : MonoBehaviour
 
     void Spawn(GameObject kind)
     {
-        Vector3 pos;
-        do
+        Vector3 pos = player.transform.position;
+        for (int tries = 0; tries < 20; tries++)
         {
             float angle = Random.Range(0f, 360f);
             float distance = Random.Range(12f, 18f);
             pos = player.transform.position + Quaternion.Euler(0, 0, angle) * new Vector3(distance, 0, 0);
-            pos.z = kind.transform.position.z;
+            if (pos.x >= -200 && pos.x <= 200 && pos.y >= -80 && pos.y <= 80) break;
         }
-        while (pos.x < -200 || pos.x > 200 || pos.y < -80 || pos.y > 80);
+        // the spot stays inside the map, even when the player stands at its edge
+        pos.x = Mathf.Clamp(pos.x, -200f, 200f);
+        pos.y = Mathf.Clamp(pos.y, -80f, 80f);
+        pos.z = kind.transform.position.z;
 
         GameObject enemy = Instantiate(kind, pos, kind.transform.rotation);
         enemy.SetActive(true);

@@ -5,7 +5,8 @@ using StandIn;
 using TMPro;
 using UnityEngine;
 
-// Each test starts the game afresh on the stand-in, with its own save folder, and plays the example's scenes.
+// Each test starts the game afresh on the stand-in, as a new launch would (the statics that the game keeps
+// across its own scene loads included), with its own save folder, and plays the example's scenes.
 public abstract class Play : IDisposable
 {
     protected readonly string data = Directory.CreateTempSubdirectory("mallow").FullName;
@@ -14,8 +15,12 @@ public abstract class Play : IDisposable
     {
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", data);
         Environment.SetEnvironmentVariable("MALLOW_SHEET_URL", null);
+        Array.Clear(NdMapGenerator.Decorations);
+        Movement.can_get_attacked = true;
+        EffectManager.Slowness_time = EffectManager.Stun_time = 0;
         NewGameButtons.map_type = 0;
         NewGameButtons.LowQuality = false;
+        NewGameButtons.speed = 3;
         EnemyManager.wavetimes = 30;
         Host.Reset();
         Scenes.Register();

@@ -98,6 +98,7 @@ namespace UnityEngine
         public static float Min(float a, float b) => Math.Min(a, b);
         public static int Min(int a, int b) => Math.Min(a, b);
         public static float Abs(float f) => Math.Abs(f);
+        public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
         public static float Round(float f) => (float)Math.Round(f, MidpointRounding.ToEven);
     }
 
