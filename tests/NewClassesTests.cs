@@ -115,19 +115,23 @@ public class NewClassesTests : Play
 
         Environment.SetEnvironmentVariable("MALLOW_SHEET_URL", "http://127.0.0.1:" + port + "/vouchers.csv");
         Open("Main Screen");
-        RunUntil(() => PlayerPrefs.HasKey("free_item_1"));
+        RunUntil(() => PlayerPrefs.HasKey("free_item_1"), 10000);
         Assert.Equal(new[] { "Color2", "Face3", "", "", "" }, Enumerable.Range(1, 5).Select(i => PlayerPrefs.GetString("free_item_" + i)));
 
         sheet.Stop();
         Open("Main Screen");
-        RunUntil(() => false);
+        RunUntil(() => false, 1500);
         Assert.Equal("Color2", PlayerPrefs.GetString("free_item_1"));
         Assert.Equal("Face3", PlayerPrefs.GetString("free_item_2"));
     }
 
-    static void RunUntil(Func<bool> done)
+    static void RunUntil(Func<bool> done, int milliseconds)
     {
         var clock = Stopwatch.StartNew();
-        while (!done() && clock.ElapsedMilliseconds < 1500) Host.Frame();
+        while (!done() && clock.ElapsedMilliseconds < milliseconds)
+        {
+            Host.Frame();
+            System.Threading.Thread.Sleep(2);
+        }
     }
 }

@@ -22,6 +22,7 @@ public abstract class Play : IDisposable
         NewGameButtons.LowQuality = false;
         NewGameButtons.speed = 3;
         EnemyManager.wavetimes = 30;
+        UnityEngine.Random.InitState(1);
         Host.Reset();
         Scenes.Register();
     }
@@ -50,4 +51,13 @@ public abstract class Play : IDisposable
     protected static GameObject Any(string name) => Host.Objects.First(o => o.name == name);
     protected static GameObject[] All(string name) => Host.Objects.Where(o => o.name == name).ToArray();
     protected static GameObject Player => GameObject.Find("player");
+    protected string Json => File.ReadAllText(Path.Combine(data, "playerdata.json"));
+
+    // A clone of a scene's template, set active at a spot, as the game's spawners do.
+    protected static GameObject Spawn(string template, Vector3 at)
+    {
+        GameObject clone = UnityEngine.Object.Instantiate(Any(template), at, Quaternion.identity);
+        clone.SetActive(true);
+        return clone;
+    }
 }
