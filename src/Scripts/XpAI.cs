@@ -20,9 +20,14 @@ public class XpAI : MonoBehaviour
 
             if (Vector3.Distance(player.transform.position, gameObject.transform.position) < 0.05f)
             {
-                Movement.xpcount += value;
+                Collect();
                 Destroy(gameObject);
             }
         }
+    }
+
+    protected virtual void Collect()
+    {
+        Movement.xpcount += value;
     }
 }

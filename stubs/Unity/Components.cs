@@ -36,8 +36,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1;
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
+        public void Play() { }
     }
 
     public enum CollisionDetectionMode { Discrete, Continuous }

@@ -44,7 +44,6 @@ namespace UnityEngine
             Host.Register(this);
         }
 
-        public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public bool CompareTag(string t) => tag == t;

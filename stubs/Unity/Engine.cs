@@ -16,7 +16,7 @@ namespace UnityEngine
         public static float timeScale = 1;
     }
 
-    public enum KeyCode { None, Space, Escape, Return, P, W, A, S, D }
+    public enum KeyCode { None, Space, P }
 
     public static class Input
     {
