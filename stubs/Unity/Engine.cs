@@ -88,6 +88,8 @@ namespace UnityEngine
             }
         }
 
+        static string created;
+
         // UNITY_PERSISTENT_DATA_PATH, else ~/.config/unity3d/MallowRush.
         public static string persistentDataPath
         {
@@ -95,7 +97,7 @@ namespace UnityEngine
             {
                 string path = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
                 if (string.IsNullOrEmpty(path)) path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".config", "unity3d", "MallowRush");
-                Directory.CreateDirectory(path);
+                if (path != created) Directory.CreateDirectory(created = path);
                 return path;
             }
         }
