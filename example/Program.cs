@@ -6,9 +6,7 @@ using System.Linq;
 using StandIn;
 using TMPro;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 
 // MALLOW_SEED makes a session repeatable.
 if (int.TryParse(Environment.GetEnvironmentVariable("MALLOW_SEED"), out int seed)) UnityEngine.Random.InitState(seed);
@@ -64,7 +62,7 @@ static void Show()
         string name = shown.Count(x => x.name == o.name) > 1 && o.transform.parent != null ? o.transform.parent.name + "/" + o.name : o.name;
         Console.WriteLine(name + ": " + text.text.Replace("\n", " / "));
     }
-    var clickable = shown.Where(o => o.GetComponent<Button>() != null || o.GetComponent<IPointerDownHandler>() != null).Select(o => o.name).Distinct();
+    var clickable = shown.Where(Host.Clickable).Select(o => o.name).Distinct();
     Console.WriteLine("Clickable: " + string.Join(", ", clickable));
 }
 
