@@ -15,7 +15,6 @@ public abstract class Play : IDisposable
     {
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", data);
         Environment.SetEnvironmentVariable("MALLOW_SHEET_URL", null);
-        Array.Clear(NdMapGenerator.Decorations);
         Movement.can_get_attacked = true;
         EffectManager.Slowness_time = EffectManager.Stun_time = 0;
         NewGameButtons.map_type = 0;

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -231,5 +232,18 @@ public class RuleTests : Play
         Assert.Equal(1, PlayerPrefs.GetInt("RickyKills"));
         Assert.Equal(20, Assert.Single(All("coin1(Clone)")).GetComponent<CoinAI>().value);
         Assert.Equal(60, All("verybigxp(Clone)").Length);
+    }
+
+    [Fact]
+    public async Task A_new_game_clears_the_map_grid_that_earlier_games_filled()
+    {
+        for (int x = 0; x < 2005; x++)
+            for (int y = 0; y < 2005; y++) NdMapGenerator.Decorations[x, y] = 1;
+        Open("NewGame");
+        // Without the clearing the generator never finds a free cell: fail instead of hanging.
+        await Task.Run(() => { Click("Start"); Wait(0.5f); }).WaitAsync(TimeSpan.FromSeconds(60));
+        Assert.Equal("Loading", Scene);
+        Assert.Equal(73, All("barrel(Clone)").Length + All("barrel2(Clone)").Length);
+        Assert.True(Player.activeSelf);
     }
 }

@@ -69,6 +69,7 @@ public class Upgrading : MonoBehaviour
         XpAI.xpspeed = 10f;
 
         MakeArrayZero();
+        System.Array.Clear(NdMapGenerator.Decorations, 0, NdMapGenerator.Decorations.Length);
         
         
         //dagger
