@@ -87,12 +87,13 @@ public class NewClassesTests : Play
         GameObject rare = Host.Objects.First(o => o.name == "barrel2(Clone)");
         barrel.GetComponent<BarrelAI>().health = 0;
         rare.GetComponent<RareBarrelAI>().health = -1;
+        Vector3 at = rare.transform.position;
         Host.Frame();
         Assert.True(barrel == null && rare == null);
         Assert.Equal(3, All("xp(Clone)").Length);
         Assert.Single(All("verybigxp(Clone)"));
         Assert.Equal(5, Assert.Single(All("coin1(Clone)")).GetComponent<CoinAI>().value);
-        Assert.True(Vector3.Distance(All("coin1(Clone)")[0].transform.position, rare.transform.position) < 1);
+        Assert.True(Vector3.Distance(All("coin1(Clone)")[0].transform.position, at) < 1);
     }
 
     [Fact]

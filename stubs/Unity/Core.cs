@@ -35,7 +35,9 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool active = true;
         public string tag = "Untagged";
-        public Transform transform { get; private set; }
+        Transform own;
+        // A destroyed object's members throw, as in Unity.
+        public Transform transform { get => destroyed ? throw new MissingReferenceException(name) : own; private set => own = value; }
 
         public GameObject(string name)
         {
@@ -57,7 +59,7 @@ namespace UnityEngine
             if (!was && activeInHierarchy) Host.Activate(this);
         }
 
-        public T GetComponent<T>() => components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault();
+        public T GetComponent<T>() => destroyed ? throw new MissingReferenceException(name) : components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault();
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
@@ -91,12 +93,18 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        public GameObject gameObject { get; internal set; }
+        GameObject owner;
+        public GameObject gameObject { get => destroyed ? throw new MissingReferenceException(GetType().Name) : owner; internal set => owner = value; }
         public Transform transform => gameObject.transform;
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public bool CompareTag(string t) => gameObject.CompareTag(t);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string name) : base("The " + name + " has been destroyed but is still accessed.") { }
     }
 
     public class Behaviour : Component
