@@ -364,6 +364,19 @@ public class JobTests : Play
     }
 
     [Fact]
+    public void Job17_With_the_damage_warning_off_the_HUD_goes_on_without_the_warning_and_aura()
+    {
+        PlayerPrefs.SetFloat("damage_warning", 0);
+        var log = new StringWriter();
+        TextWriter error = Console.Error;
+        Console.SetError(log);
+        try { Open("Loading"); Movement.TakeDamage(85, null); Wait(0.1f); }
+        finally { Console.SetError(error); }
+        Assert.DoesNotContain("Exception", log.ToString());
+        Assert.True(Any("health_warning").GetComponent<ParticleSystem>() == null && GameObject.Find("Aura") == null);
+    }
+
+    [Fact]
     public void Job17_Night_falls_after_eight_waves()
     {
         EnemyManager.wavetimes = 1;

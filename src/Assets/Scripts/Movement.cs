@@ -174,6 +174,7 @@ public class Movement : MonoBehaviour
 			else StartCoroutine(DeathAnim());
 			
         }
+		if(health_warning == null) return;
 		if(health <= maxhealth / 5) health_warning.gameObject.SetActive(true);
 		else health_warning.gameObject.SetActive(false);
     }

@@ -18,6 +18,7 @@ public class DamageAura : MonoBehaviour
     }
 
     void Update(){
+        if(Aura == null) return;
         Color aura_color = Aura.GetComponent<SpriteRenderer>().color;
         aura_color.a = Movement.Damage_aura / 100.0f;
         Aura.GetComponent<SpriteRenderer>().color = aura_color;
