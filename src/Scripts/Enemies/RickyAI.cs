@@ -132,7 +132,7 @@ public class RickyAI : MonoBehaviour
 
     IEnumerator set_hp()
     {
-        while (true)
+        while (hp_bar != null)
         {
             Vector3 scaler;
             scaler = hp_bar.transform.localScale;
