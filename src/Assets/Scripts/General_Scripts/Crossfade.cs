@@ -17,7 +17,7 @@ public class Crossfade : MonoBehaviour
             animator = GetComponent<Animator>();
         }
         else{
-            Destroy(gameObject);
+            Destroy(gameObject.transform.parent.gameObject);
         }
     }
 
