@@ -269,13 +269,13 @@ public class NdMapGenerator : MonoBehaviour
 
            if (Random.Range(1, 40) <= 10)
             {
-                int NearX = Random.Range(1, 2);
-                int NearY = Random.Range(1, 2);
+                int NearX = Random.Range(1, 3);
+                int NearY = Random.Range(1, 3);
                 int Timeout = 10;
                 while (NdMapGenerator.Decorations[LastX + NearX + Dec_Eq, LastY + NearY + Dec_Eq] == 1)
                 {
-                    NearX = Random.Range(1, 2);
-                    NearY = Random.Range(1, 2);
+                    NearX = Random.Range(1, 3);
+                    NearY = Random.Range(1, 3);
                     Timeout--;
                     if (Timeout == 0)
                         break;
