@@ -34,11 +34,13 @@ while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
             Host.Frame();
             break;
         case "move":
-            float[] xy = argument.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(a => Math.Clamp(float.Parse(a, CultureInfo.InvariantCulture), -1f, 1f)).ToArray();
+            float[] xy = argument.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(a => float.TryParse(a, NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? Math.Clamp(v, -1f, 1f) : float.NaN).ToArray();
+            if (xy.Length < 2 || xy.Any(float.IsNaN)) goto default;
             Host.SetAxes(xy[0], xy[1]);
             break;
         case "wait":
-            Host.Run(float.Parse(argument, CultureInfo.InvariantCulture));
+            if (!float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) goto default;
+            Host.Run(seconds);
             break;
         case "show":
             if (argument.Length > 0) ShowObject(argument);

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using StandIn;
 using UnityEngine;
@@ -232,6 +233,20 @@ public class RuleTests : Play
         Assert.Equal(1, PlayerPrefs.GetInt("RickyKills"));
         Assert.Equal(20, Assert.Single(All("coin1(Clone)")).GetComponent<CoinAI>().value);
         Assert.Equal(60, All("verybigxp(Clone)").Length);
+    }
+
+    [Fact]
+    public void The_start_answers_a_move_or_wait_it_cannot_read_with_its_commands_and_reads_on()
+    {
+        var output = new StringWriter();
+        TextReader input = Console.In;
+        TextWriter shown = Console.Out;
+        Console.SetIn(new StringReader("move 1\nwait soon\nshow\n"));
+        Console.SetOut(output);
+        try { typeof(Scenes).Assembly.EntryPoint.Invoke(null, new object[] { Array.Empty<string>() }); }
+        finally { Console.SetIn(input); Console.SetOut(shown); }
+        Assert.Equal(2, Regex.Count(output.ToString(), "Commands: "));
+        Assert.Contains("Scene: Main Screen", output.ToString());
     }
 
     [Fact]
