@@ -170,7 +170,7 @@ public class Movement : MonoBehaviour
 			SetHighScore();
 			Damage_aura = 0;
             Crossfade.FadeOut();
-			if(PlayerPrefs.GetFloat("death_animation", 1) == 0) StartCoroutine(BaseButtons.Load("Main Screen", (float)((0.86f) / PlayerPrefs.GetFloat("animation_speed",3f))));
+			if(PlayerPrefs.GetFloat("death_animation", 1) == 0) StartCoroutine(BaseButtons.Load("Main Screen", Crossfade.fade_in_time / PlayerPrefs.GetFloat("animation_speed",3f)));
 			else StartCoroutine(DeathAnim());
 			
         }
@@ -181,7 +181,7 @@ public class Movement : MonoBehaviour
 
 	// Method for a cool death animation ######################
 	IEnumerator DeathAnim() {
-		yield return new WaitForSeconds((float)((0.86f) / PlayerPrefs.GetFloat("animation_speed",3f)));
+		yield return new WaitForSeconds(Crossfade.fade_in_time / PlayerPrefs.GetFloat("animation_speed",3f));
 		if(LastAttacker != null) GameObject.Instantiate(LastAttacker, LastAttacker.transform.position, LastAttacker.transform.rotation).transform.parent = this.gameObject.transform; 
 		if(LastAttacker != null) {
 			string text = LastAttacker.name.Substring(0, LastAttacker.name.Length-7);
@@ -204,7 +204,7 @@ public class Movement : MonoBehaviour
 		Crossfade.FadeIn();
 		yield return new WaitForSeconds(7.5f);
 		Crossfade.FadeOut();
-		StartCoroutine(BaseButtons.Load("Main Screen", (float)((0.86f) / PlayerPrefs.GetFloat("animation_speed",3f))));
+		StartCoroutine(BaseButtons.Load("Main Screen", Crossfade.fade_in_time / PlayerPrefs.GetFloat("animation_speed",3f)));
 	}
 
 
@@ -487,11 +487,11 @@ public class Movement : MonoBehaviour
 	//Display xp and hp bars ##############################
 	private void DisplayBars() {
 		Vector3 localScale = XpFill.transform.localScale;
-		localScale.x = (float) System.Math.Min(1.0f, (xpcount/LevelThreshold))*XPScale.x;
+		localScale.x = System.Math.Min(1.0f, (xpcount/LevelThreshold))*XPScale.x;
 		XpFill.transform.localScale = localScale;
 
 		localScale = HpBarfill.transform.localScale;
-		localScale.x = (float) System.Math.Min(1.0f, (health/maxhealth))*HPScale.x;
+		localScale.x = System.Math.Min(1.0f, (health/maxhealth))*HPScale.x;
 		HpBarfill.transform.localScale = localScale;
 	}
 
@@ -525,7 +525,7 @@ public class Movement : MonoBehaviour
 			float px = UnityEngine.Random.Range(-1f, 1.0f);
 			float py = UnityEngine.Random.Range(-1f, 1.0f);
 			GameObject tmp;
-			tmp = GameObject.Instantiate(verybigxp, new Vector3(pos.x + px, pos.y + py, -0.6f), verybigxp.transform.rotation) as GameObject;
+			tmp = GameObject.Instantiate(verybigxp, new Vector3(pos.x + px, pos.y + py, -0.6f), verybigxp.transform.rotation);
 			tmp.SetActive(true); 
 		}
 		for(int i = 1; i <= val4; i++)
@@ -533,7 +533,7 @@ public class Movement : MonoBehaviour
 			float px = UnityEngine.Random.Range(-1f, 1.0f);
 			float py = UnityEngine.Random.Range(-1f, 1.0f);
 			GameObject tmp;
-			tmp = GameObject.Instantiate(bigxp, new Vector3(pos.x + px, pos.y + py, -0.6f), bigxp.transform.rotation) as GameObject;
+			tmp = GameObject.Instantiate(bigxp, new Vector3(pos.x + px, pos.y + py, -0.6f), bigxp.transform.rotation);
 			tmp.SetActive(true); 
 		}
 		for(int i = 1; i <= val1; i++)
@@ -541,7 +541,7 @@ public class Movement : MonoBehaviour
 			float px = UnityEngine.Random.Range(-1f, 1.0f);
 			float py = UnityEngine.Random.Range(-1f, 1.0f);
 			GameObject tmp;
-			tmp = GameObject.Instantiate(xp, new Vector3(pos.x + px, pos.y + py, -0.6f), xp.transform.rotation) as GameObject;
+			tmp = GameObject.Instantiate(xp, new Vector3(pos.x + px, pos.y + py, -0.6f), xp.transform.rotation);
 			tmp.SetActive(true); 
 		}
 		yield return null;  
@@ -553,7 +553,7 @@ public class Movement : MonoBehaviour
 		float px = UnityEngine.Random.Range(-0.2f, 0.2f);
 		float py = UnityEngine.Random.Range(-0.2f, 0.2f);
 		GameObject tmp;
-		tmp = GameObject.Instantiate(coins, new Vector3(pos.x + px, pos.y + py, -0.6f), coins.transform.rotation) as GameObject;
+		tmp = GameObject.Instantiate(coins, new Vector3(pos.x + px, pos.y + py, -0.6f), coins.transform.rotation);
 		tmp.SetActive(true);
 		tmp.GetComponent<CoinAI>().value = val;
 		yield return null;
@@ -583,7 +583,7 @@ public class Movement : MonoBehaviour
 			float cur_damage = Mathf.Max(0, dmg - defence);
 			LastAttacker = attacker;
 			health -= cur_damage;
-			Damage_aura += System.Math.Min((int)2*(int)cur_damage, 100);
+			Damage_aura += System.Math.Min(2*(int)cur_damage, 100);
 		}
 	}
 
