@@ -213,7 +213,7 @@ public class Movement : MonoBehaviour
 		PlayerPrefs.SetInt("waves_passed", PlayerPrefs.GetInt("waves_passed", 0) + Mathf.Max(EnemyManager.waves - 1, 0));
 		if(LastAttacker != null) {
 		string text = LastAttacker.name; 
-			for(int i = 0; i < 10; i++) if(text == enemies[i]) {
+			for(int i = 0; i < enemies.Length; i++) if(text == enemies[i]) {
 				PlayerPrefs.SetInt(codename[i], PlayerPrefs.GetInt(codename[i]) + 1); 
 				break;
 			}		
@@ -408,12 +408,9 @@ public class Movement : MonoBehaviour
 			"\n\nCrit Multiplier : " + (decimal.Round((decimal)critmultiplier, 2)).ToString() + "x" + "\n\nDefence: " + (defence).ToString() + "\n\nMagnetism: " + (xprange).ToString() + " m");
 
 		XpDisplay.SetText("Xp: " + (xpcount).ToString() + "/" + (LevelThreshold).ToString());
-		string text = (health).ToString();
-		HpDisplay.SetText(text);
+		HpDisplay.SetText((health).ToString());
 
-		string Lvl_text;
-		Lvl_text = (LevelCounter).ToString();
-		LevelDisplay.SetText(Lvl_text);
+		LevelDisplay.SetText((LevelCounter).ToString());
 		if(LevelCounter >= 1000) LevelDisplay.fontSize = 15; 
 		else if(LevelCounter >= 100) LevelDisplay.fontSize = 18; 
 
