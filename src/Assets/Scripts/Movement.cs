@@ -512,12 +512,12 @@ public class Movement : MonoBehaviour
 		}        
 	}
 	public static IEnumerator SpawnXP(int amount, Vector3 pos) { 
-		int val20 = amount / 10;
+		int val10 = amount / 10;
 		amount %= 10;
-		int val4 = amount / 5;
+		int val5 = amount / 5;
 		amount %= 5;
 		int val1 = amount; 
-		for(int i = 1; i <= val20; i++)
+		for(int i = 1; i <= val10; i++)
 		{		
 			float px = UnityEngine.Random.Range(-1f, 1.0f);
 			float py = UnityEngine.Random.Range(-1f, 1.0f);
@@ -525,7 +525,7 @@ public class Movement : MonoBehaviour
 			tmp = GameObject.Instantiate(verybigxp, new Vector3(pos.x + px, pos.y + py, -0.6f), verybigxp.transform.rotation);
 			tmp.SetActive(true); 
 		}
-		for(int i = 1; i <= val4; i++)
+		for(int i = 1; i <= val5; i++)
 		{		
 			float px = UnityEngine.Random.Range(-1f, 1.0f);
 			float py = UnityEngine.Random.Range(-1f, 1.0f);
