@@ -292,10 +292,10 @@ public class AttackController : MonoBehaviour
                 {
                     GameObject hot1 = Instantiate(LavaRain);
                     drops += 1;
-                    float randEul = UnityEngine.Random.Range(-17f, 30f);
+                    float randX = UnityEngine.Random.Range(-17f, 30f);
                     float randHeight = UnityEngine.Random.Range(10f, 12f);
                     Vector3 objPos = hot1.transform.position;
-                    objPos.x = player.transform.position.x + randEul;
+                    objPos.x = player.transform.position.x + randX;
                     objPos.y = player.transform.position.y + randHeight;
                     hot1.transform.position = objPos;
                     float randAngle = UnityEngine.Random.Range(157.5f, 162.5f);
@@ -304,7 +304,7 @@ public class AttackController : MonoBehaviour
                     hot1.SetActive(true);
                     float randDelay = UnityEngine.Random.Range(1f, 2.5f);
                     StartCoroutine(DestroyObj(hot1, randDelay));
-                    StartCoroutine(kok(randDelay));
+                    StartCoroutine(RemoveDrop(randDelay));
                     StartCoroutine(MoveRain(hot1));
                 }
             }
@@ -320,7 +320,7 @@ public class AttackController : MonoBehaviour
             StartCoroutine(MoveRain(obj));
         }
     }
-    public IEnumerator kok(float time)
+    public IEnumerator RemoveDrop(float time)
     {
         yield return new WaitForSeconds(time);
         drops -= 1;
