@@ -168,9 +168,9 @@ public class MeleeFollow : MonoBehaviour
 
     }
 
-    public IEnumerator DoDamage(float atkmultiplier)
+    public IEnumerator DoDamage(float cooldown)
     {
-        yield return new WaitForSeconds(atkmultiplier);
+        yield return new WaitForSeconds(cooldown);
         
 
         if (Vector3.Distance(player.transform.position, gameObject.transform.position) <= range * 3f)

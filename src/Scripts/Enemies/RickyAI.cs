@@ -155,8 +155,8 @@ public class RickyAI : MonoBehaviour
             r.transform.position = pos;
             r.SetActive(true);
             r.GetComponent<RiceAI>().speed += 0.8f;
-            var hp_multiplier = Random.Range(3f, 4f);
-            r.GetComponent<RiceAI>().bomb_cooldown *= hp_multiplier;
+            var cooldown_multiplier = Random.Range(3f, 4f);
+            r.GetComponent<RiceAI>().bomb_cooldown *= cooldown_multiplier;
             r.GetComponent<RiceAI>().health += 9;
             if (time == 1)
             {
