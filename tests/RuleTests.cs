@@ -7,7 +7,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-// The rules that the jobs rest on: upgrades, damage, xp, high score, deaths, saved data and the enemies.
+// The rules that the game rests on: upgrades, damage, xp, high score, deaths, saved data and the enemies.
 public class RuleTests : Play
 {
     [Fact]

@@ -10,7 +10,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class NewClassesTests : Play
+public class ManagerAndPickupTests : Play
 {
     static readonly string[] kinds = { "tofu(Clone)", "bocolui(Clone)", "rice(Clone)", "carrot(Clone)", "aloe(Clone)" };
 

@@ -7,11 +7,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// One test a job of shared/jobs.md, played through the example's scenes.
-public class JobTests : Play
+// The game played through the example's scenes, from the main screen to the death screen and the saved data.
+public class SceneTests : Play
 {
     [Fact]
-    public void Job01_Main_Screen_opens_with_saved_coins_high_score_and_version()
+    public void Main_Screen_opens_with_saved_coins_high_score_and_version()
     {
         File.WriteAllText(Path.Combine(data, "playerdata.json"), "{\"money\":42,\"high_score\":1}");
         PlayerPrefs.SetInt("plays", 1);
@@ -29,7 +29,7 @@ public class JobTests : Play
     [InlineData("Patch Notes", "Patch_notes")]
     [InlineData("Settings", "Settings")]
     [InlineData("Statistics", "Statistics")]
-    public void Job02_Menu_buttons_open_their_screens_and_Back_returns(string button, string scene)
+    public void Menu_buttons_open_their_screens_and_Back_returns(string button, string scene)
     {
         Open("Main Screen");
         Click(button);
@@ -45,7 +45,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job03_Exit_fades_out_and_quits()
+    public void Exit_fades_out_and_quits()
     {
         Open("Main Screen");
         Click("Exit");
@@ -56,7 +56,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job04_Link_buttons_open_their_pages()
+    public void Link_buttons_open_their_pages()
     {
         Open("Main Screen");
         TextWriter console = Console.Out;
@@ -69,7 +69,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job05_Reset_all_deletes_the_prefs_writes_fresh_data_and_reloads()
+    public void Reset_all_deletes_the_prefs_writes_fresh_data_and_reloads()
     {
         PlayerPrefs.SetInt("Coins", 100);
         PlayerPrefs.SetInt("Color2", 1);
@@ -86,7 +86,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job06_A_hovered_button_grows_and_shrinks_back()
+    public void A_hovered_button_grows_and_shrinks_back()
     {
         Open("Main Screen");
         Click("Itch");
@@ -99,7 +99,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job07_Statistics_arrows_scroll_down_and_back_up()
+    public void Statistics_arrows_scroll_down_and_back_up()
     {
         Open("Statistics");
         Click("Down");
@@ -109,7 +109,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job08_New_game_choices_move_the_markers_and_Start_loads_the_game()
+    public void New_game_choices_move_the_markers_and_Start_loads_the_game()
     {
         Open("NewGame");
         Click("Snow"); Click("Low"); Click("Fast");
@@ -131,7 +131,7 @@ public class JobTests : Play
     static float Marker(string name) => GameObject.Find(name + " marker").GetComponent<RectTransform>().anchoredPosition.x;
 
     [Fact]
-    public void Job09_The_picked_colour_and_face_show_in_the_preview_and_the_name()
+    public void The_picked_colour_and_face_show_in_the_preview_and_the_name()
     {
         PlayerPrefs.SetInt("Color3", 1);
         PlayerPrefs.SetInt("Face2", 1);
@@ -145,7 +145,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job10_Buying_unlocks_with_enough_coins_plays_no_coins_without_and_vouchers_are_free()
+    public void Buying_unlocks_with_enough_coins_plays_no_coins_without_and_vouchers_are_free()
     {
         PlayerPrefs.SetInt("Coins", 120);
         PlayerPrefs.SetString("free_item_3", "Face3");
@@ -173,7 +173,7 @@ public class JobTests : Play
     [Theory]
     [InlineData(0)]
     [InlineData(1)]
-    public void Job11_The_map_is_generated_for_the_theme_around_a_clear_start(int theme)
+    public void The_map_is_generated_for_the_theme_around_a_clear_start(int theme)
     {
         NewGameButtons.map_type = theme;
         Open("Loading");
@@ -202,7 +202,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job12_The_player_moves_dashes_is_followed_by_the_camera_and_is_slowed_or_stunned()
+    public void The_player_moves_dashes_is_followed_by_the_camera_and_is_slowed_or_stunned()
     {
         Open("Loading");
         Movement.can_get_attacked = false;
@@ -236,7 +236,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job13_Enemies_chase_hit_face_the_player_despawn_far_away_and_mines_hurt()
+    public void Enemies_chase_hit_face_the_player_despawn_far_away_and_mines_hurt()
     {
         Open("Loading");
         Host.Frame();
@@ -260,7 +260,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job14_Attacks_hit_enemies_and_loot_boxes_and_unlocked_attacks_start()
+    public void Attacks_hit_enemies_and_loot_boxes_and_unlocked_attacks_start()
     {
         Open("Loading");
         Movement.critchance = 100;
@@ -290,7 +290,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job15_Kills_count_and_drop_xp_and_collected_coins_are_saved()
+    public void Kills_count_and_drop_xp_and_collected_coins_are_saved()
     {
         Open("Loading");
         GameObject tofu = Spawn("tofu", Player.transform.position + new Vector3(8, 0, 0));
@@ -316,7 +316,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job16_Level_up_shows_three_different_cards_pauses_and_the_pick_applies_and_resumes()
+    public void Level_up_shows_three_different_cards_pauses_and_the_pick_applies_and_resumes()
     {
         Open("Loading");
         Movement.xpcount = 12;
@@ -337,7 +337,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job17_The_HUD_shows_bars_numbers_stats_aura_warning_and_low_quality_hides_particles()
+    public void The_HUD_shows_bars_numbers_stats_aura_warning_and_low_quality_hides_particles()
     {
         NewGameButtons.LowQuality = true;
         Open("Loading");
@@ -364,7 +364,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job17_With_the_damage_warning_off_the_HUD_goes_on_without_the_warning_and_aura()
+    public void With_the_damage_warning_off_the_HUD_goes_on_without_the_warning_and_aura()
     {
         PlayerPrefs.SetFloat("damage_warning", 0);
         var log = new StringWriter();
@@ -377,7 +377,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job17_Night_falls_after_eight_waves()
+    public void Night_falls_after_eight_waves()
     {
         EnemyManager.wavetimes = 1;
         Open("Loading");
@@ -391,7 +391,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job18_Pause_and_unpause_show_the_score_and_Quit_saves_the_high_score()
+    public void Pause_and_unpause_show_the_score_and_Quit_saves_the_high_score()
     {
         Open("Loading");
         Movement.can_get_attacked = false;
@@ -414,7 +414,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job19_Death_counts_for_the_enemy_saves_the_score_and_shows_the_death_screen()
+    public void Death_counts_for_the_enemy_saves_the_score_and_shows_the_death_screen()
     {
         Open("Loading");
         Host.Frame();
@@ -432,7 +432,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job20_Saved_data_is_written_to_playerdata_json_and_read_back_on_the_next_start()
+    public void Saved_data_is_written_to_playerdata_json_and_read_back_on_the_next_start()
     {
         PlayerPrefs.SetInt("Coins", 30);
         PlayerPrefs.SetInt("highscore", 2);
